@@ -89,14 +89,14 @@ public class Hook : MonoBehaviour
                         new Vector3(level4Positions[count].transform.rotation.x, 90,
                             level4Positions[count].transform.rotation.z), 2f);
                     placingObject.gameObject.GetComponent<BoxCollider>().enabled = false;
-                    
+                    int placement = count;
                     placingObject.transform.DOMove(level4Positions[count].transform.position, 2)
                         .OnComplete(() =>
                         {
-                            // count is incremented right after the tween starts, so when the third
-                            // placement finishes count is already 3 and this branch fires once;
-                            // the first two placements finish with count 1 and 2.
-                            if (count >= 2)
+                            // count is raised right after the tween starts, so the check uses this
+                            // placement's own index: only the third placement (index 2) hands over,
+                            // once, when its move finishes.
+                            if (placement == 2)
                             {
                                 print("SwitchToLoader");
                                 SwithToLoader();

@@ -276,13 +276,13 @@ public class LevelManager : MonoBehaviour
     {
         animCount--;
         musicsCount--;
-        if (musicsCount <= 0)
+        if (musicsCount < 0)
         {
             musicsCount = musics.Length - 1;
         }
-        if (animCount <=0)
+        if (animCount < 0)
         {
-            animCount = 3;
+            animCount = 2;
         }
         audioSource.clip = musics[musicsCount];
         audioSource.Play();
