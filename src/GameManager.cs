@@ -22,19 +22,20 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void LevelComplete()
     {
-        if (isEnded)
-            return;
-        isEnded = true;
-        levelCompletePanel.SetActive(true);
-        freakPanels.SetActive(false);
+        EndLevel(levelCompletePanel);
     }
 
     public void GameOver()
     {
+        EndLevel(gameOverPanel);
+    }
+
+    void EndLevel(GameObject panel)
+    {
         if (isEnded)
             return;
         isEnded = true;
-        gameOverPanel.SetActive(true);
+        panel.SetActive(true);
         freakPanels.SetActive(false);
     }
 
