@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
     public void BlinkingScreen()
     {
         blinkingImage.gameObject.SetActive(true);
-        blinkingImage.color.a = 0;
+        blinkingImage.color = new Color(blinkingImage.color.r, blinkingImage.color.g, blinkingImage.color.b, 0);
         blinkingImage.DOFade(1, 1.5f).OnComplete(() =>
         {
             blinkingImage.DOFade(0, 1f).OnComplete(() =>
