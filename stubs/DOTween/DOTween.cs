@@ -133,27 +133,26 @@ namespace DG.Tweening
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration) =>
             DOTween.To(t, duration, () => { Vector3 s = t.position; return k => t.position = Lerp(s, endValue, k); });
 
+        // An axis tween sets its own axis alone, so tweens on other axes run beside it.
+        static float Get(Vector3 v, int axis) => axis == 0 ? v.x : axis == 1 ? v.y : v.z;
+        static Vector3 With(Vector3 v, int axis, float value)
+        {
+            if (axis == 0) v.x = value; else if (axis == 1) v.y = value; else v.z = value;
+            return v;
+        }
+
         static Tweener DOLocalMove(Transform t, int axis, float endValue, float duration) =>
-            DOTween.To(t, duration, () =>
-            {
-                Vector3 s = t.localPosition, e = s;
-                if (axis == 0) e.x = endValue; else if (axis == 1) e.y = endValue; else e.z = endValue;
-                return k => t.localPosition = Lerp(s, e, k);
-            });
+            DOTween.To(t, duration, () => { float s = Get(t.localPosition, axis); return k => t.localPosition = With(t.localPosition, axis, Lerp(s, endValue, k)); });
 
         public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration) => DOLocalMove(t, 0, endValue, duration);
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration) => DOLocalMove(t, 1, endValue, duration);
         public static Tweener DOLocalMoveZ(this Transform t, float endValue, float duration) => DOLocalMove(t, 2, endValue, duration);
 
         static Tweener DOScale(Transform t, int axis, float endValue, float duration) =>
-            DOTween.To(t, duration, () =>
-            {
-                Vector3 s = t.localScale, e = s;
-                if (axis == 0) e.x = endValue; else if (axis == 1) e.y = endValue; else if (axis == 2) e.z = endValue; else e = Vector3.one * endValue;
-                return k => t.localScale = Lerp(s, e, k);
-            });
+            DOTween.To(t, duration, () => { float s = Get(t.localScale, axis); return k => t.localScale = With(t.localScale, axis, Lerp(s, endValue, k)); });
 
-        public static Tweener DOScale(this Transform t, float endValue, float duration) => DOScale(t, -1, endValue, duration);
+        public static Tweener DOScale(this Transform t, float endValue, float duration) =>
+            DOTween.To(t, duration, () => { Vector3 s = t.localScale; return k => t.localScale = Lerp(s, Vector3.one * endValue, k); });
         public static Tweener DOScaleX(this Transform t, float endValue, float duration) => DOScale(t, 0, endValue, duration);
         public static Tweener DOScaleY(this Transform t, float endValue, float duration) => DOScale(t, 1, endValue, duration);
         public static Tweener DOScaleZ(this Transform t, float endValue, float duration) => DOScale(t, 2, endValue, duration);
