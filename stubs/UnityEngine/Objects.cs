@@ -66,8 +66,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
-
         // A GameObject made with typeof(RectTransform) gets a RectTransform as its transform, as a UI object does.
         public GameObject(string name, params Type[] components)
         {
