@@ -70,16 +70,19 @@ public class ExcavatorControl : MonoBehaviour
         // second gives 100.
         percentage = (float)currCount / (float)totalObjects * 100f;
         progressCount.text = percentage.ToString();
+        bool switched = false;
 
         fillImage.DOFillAmount(percentage / 100, 2).OnUpdate(() =>
         {
             progressCount.text = ((int)(fillImage.fillAmount * 100)) + "%";
-            // This check runs on every tween update. On level 8 the first drop (50%) already
-            // passes 40, so the loader switch starts while the bar is still filling.
-            if (percentage >= 40.0f && Preferences.Instance.Level == 8)
+            // This check runs on every tween update; switched lets it hand over once. On level 8
+            // the first drop (50%) already passes 40, so the loader switch starts while the bar is
+            // still filling.
+            if (percentage >= 40.0f && Preferences.Instance.Level == 8 && !switched)
             {
                 print("Switching");
                 SwitchToLoader();
+                switched = true;
 
             }
         }).WaitForCompletion();

@@ -40,8 +40,9 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The image covers the screen by 1.5 s, when callers swap, then fades out and is hidden. It runs
-    /// on unscaled time, so a briefing that pauses play does not hold it.
+    /// The image fades in over 1.5 s and stays fully covering the screen until 2 s, when callers
+    /// swap, then fades out over 1 s and is hidden. It runs on unscaled time, so a briefing that
+    /// pauses play does not hold it.
     /// </summary>
     public void BlinkingScreen()
     {
@@ -49,9 +50,12 @@ public class GameManager : MonoBehaviour
         blinkingImage.color = new Color(blinkingImage.color.r, blinkingImage.color.g, blinkingImage.color.b, 0);
         blinkingImage.DOFade(1, 1.5f).OnComplete(() =>
         {
-            blinkingImage.DOFade(0, 1f).OnComplete(() =>
+            blinkingImage.DOFade(1, 0.5f).OnComplete(() =>
             {
-                blinkingImage.gameObject.SetActive(false);
+                blinkingImage.DOFade(0, 1f).OnComplete(() =>
+                {
+                    blinkingImage.gameObject.SetActive(false);
+                }).SetUpdate(true);
             }).SetUpdate(true);
         }).SetUpdate(true);
     }

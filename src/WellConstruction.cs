@@ -117,6 +117,7 @@ public class WellConstruction : MonoBehaviour
             if (Preferences.Instance.Level == 1 && n >= 8)
             {
                 Common();
+                return;
             }
             else
             {
@@ -135,6 +136,7 @@ public class WellConstruction : MonoBehaviour
                 if (Preferences.Instance.Level == 8 && n >= 40)
                 {
                     Common();
+                    return;
                 }
             }
         }

@@ -226,11 +226,14 @@ public class ConstructionTests : SceneTest
     [Fact]
     public void WellLevel1CompletesAfterEighthPart()
     {
-        Well(1, 20, out _);
+        Well(1, 20, out var piece);
         Host.Run(3.7f);
         Assert.False(Done);
         Host.Run(.4f);
         Assert.True(Done);
+        Host.Run(1);
+        Assert.Equal(20 + 8, piece.childCount);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]

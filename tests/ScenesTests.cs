@@ -288,11 +288,13 @@ public class ScenesTests : SceneTest
         manager.ShowInstructions();
         manager.BlinkingScreen();
         float t = Time.time;
-        Host.Run(1.52f);
+        Host.Run(1.5f);
         Assert.Equal(t, Time.time);
         Assert.True(missionAI.missionPanel.activeSelf);
+        Assert.Equal(1, manager.blinkingImage.color.a, 3);
+        Host.Run(.5f);
         Assert.True(manager.blinkingImage.gameObject.activeSelf);
-        Assert.Equal(1, manager.blinkingImage.color.a, 1);
+        Assert.Equal(1, manager.blinkingImage.color.a, 3);
         Host.Run(1.1f);
         Assert.False(manager.blinkingImage.gameObject.activeSelf);
         missionAI.StartMission();

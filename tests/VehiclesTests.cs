@@ -78,6 +78,10 @@ public class VehiclesTests : SceneTest
         Assert.Equal("50%", x.progressCount.text);
         Assert.Equal(l.transform, cam.playerCar);
         Assert.True(l.canControl && !lrb.isKinematic && !rcc.canControl);
+        missionAI.StartMission();
+        Host.Run(3);
+        Assert.False(missionAI.missionPanel.activeSelf);
+        Assert.True(Time.timeScale == 1 && manager.freakPanels.activeSelf);
     }
 
     [Fact]
