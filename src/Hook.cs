@@ -73,12 +73,9 @@ public class Hook : MonoBehaviour
 
         if (other.gameObject.name == "Box")
         {
-            // && binds tighter than ||, so level 1 places without checking isPick, while level 5
-            // requires a carried load.
-            if (Preferences.Instance.Level == 1 || Preferences.Instance.Level == 5 && isPick == true)
+            // Places only while a load is carried; the carried load is child index 1 of the hook.
+            if ((Preferences.Instance.Level == 1 || Preferences.Instance.Level == 5) && isPick == true)
             {
-                // Assumes the carried load is child index 1 of the hook; with fewer than two
-                // children GetChild throws.
                 placingObject = gameObject.transform.GetChild(1).gameObject;
                 placingObject.transform.parent = parentLoader.transform;
                 if (Preferences.Instance.Level == 1 || Preferences.Instance.Level == 5)
@@ -123,7 +120,7 @@ public class Hook : MonoBehaviour
                 isPick = false;
                 count++;
             }
-            else if (Preferences.Instance.Level == 8 || Preferences.Instance.Level == 10 && isPick == true)
+            else if ((Preferences.Instance.Level == 8 || Preferences.Instance.Level == 10) && isPick == true)
             {
                 placingObject = gameObject.transform.GetChild(1).gameObject;
                 placingObject.transform.DOLocalRotate(

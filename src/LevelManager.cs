@@ -218,13 +218,11 @@ public class LevelManager : MonoBehaviour
         StartCoroutine(Position4());
     }
     /// <summary>
-    /// This restarts WaitToPosition4, so the refocus, story text and LevelComplete repeat every 5 s
-    /// (2 + 3) while this object runs.
+    /// The last step of the tour: 3 s after the last briefing the level is complete.
     /// </summary>
     IEnumerator Position4()
     {
         yield return new WaitForSeconds(3);
-        StartCoroutine(WaitToPosition4());
         FindObjectOfType<GameManager>().LevelComplete();
     }
 

@@ -123,11 +123,10 @@ public class MobileCran : MonoBehaviour {
 			break;
 
 		case -1:
-			// Stops shrinking at the starting length; the return also skips the rope handling
-			// below for this step.
+			// Stops shrinking at the starting length; the rope handling below still runs.
 			if (yAxis <= 0.3210275f) 
 			{
-				return;
+				break;
 			}
 			yAxis -= 0.05f;
 			float z2 = Mathf.Abs (0 - yAxis);

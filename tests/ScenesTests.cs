@@ -127,6 +127,8 @@ public class ScenesTests : SceneTest
         missionAI.StartMission();
         Host.Run(3.1f);
         Assert.True(manager.levelCompletePanel.activeSelf);
+        Host.Run(6);
+        Assert.True(!missionAI.missionPanel.activeSelf && Time.timeScale == 1);
     }
 
     [Theory, InlineData(10, 20), InlineData(11, 8)]

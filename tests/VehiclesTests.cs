@@ -126,7 +126,7 @@ public class VehiclesTests : SceneTest
         Host.Run(3);
         Assert.InRange(Sg(c.body.localEulerAngles.y), -10.4f, -10);
         Assert.InRange(rod.localScale.y, .27f, .33f);
-        c.StateLBow = 0; c.stopMove = true;
+        c.stopMove = true;
         c.DownPointerDown();
         Host.Run(1.9f);
         Assert.Equal(1, r.localScale.y);
@@ -208,6 +208,8 @@ public class VehiclesTests : SceneTest
         Trigger(h, d);
         Host.Step();
         Assert.True(cube.activeSelf && !d);
+        Trigger(h, O("Box"));
+        Assert.Empty(Host.Errors);
         for (int i = 0; i < 3; i++)
         {
             var p = Load();
@@ -231,6 +233,8 @@ public class VehiclesTests : SceneTest
     {
         Game(8);
         var h = NewHook();
+        Trigger(h, O("Box"));
+        Assert.Empty(Host.Errors);
         for (int i = 0; i < 2; i++)
         {
             Assert.False(Done);
