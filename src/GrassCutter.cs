@@ -16,6 +16,7 @@ public class GrassCutter : MonoBehaviour
     int totalObjects;
     float percentage;
     int currCount;
+    bool switched;
 
     [Header("For TreeTransplanter")]
     public GameObject treeTransplanter;
@@ -44,7 +45,6 @@ public class GrassCutter : MonoBehaviour
     }
     public void ProgressBar()
     {
-        bool switched = false;
         currCount++;
         // Float division gives a 0 to 100 value; with 50 PickAble objects, each cut adds 2%.
         percentage =  (float)(currCount) / (float)totalObjects * 100;
@@ -54,8 +54,7 @@ public class GrassCutter : MonoBehaviour
         fillImage.DOFillAmount(percentage / 100, 2).OnUpdate(() =>
         {
             progressCount.text = (int)(fillImage.fillAmount * 100) + "%";
-            // switched is local to this call, so every later cut at or past 80% triggers the level
-            // check again.
+            // switched is kept across cuts, so the level check runs once in all.
             if (percentage >= 80 && !switched)
             {
                 if (Preferences.Instance.Level == 2)

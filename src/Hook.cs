@@ -80,11 +80,9 @@ public class Hook : MonoBehaviour
                 placingObject.transform.parent = parentLoader.transform;
                 if (Preferences.Instance.Level == 1 || Preferences.Instance.Level == 5)
                 {
-                    // rotation.x and rotation.z are quaternion components, not Euler angles, so
-                    // only the Y value of 90 is a true angle here.
                     placingObject.transform.DORotate(
-                        new Vector3(level4Positions[count].transform.rotation.x, 90,
-                            level4Positions[count].transform.rotation.z), 2f);
+                        new Vector3(level4Positions[count].transform.eulerAngles.x, 90,
+                            level4Positions[count].transform.eulerAngles.z), 2f);
                     placingObject.gameObject.GetComponent<BoxCollider>().enabled = false;
                     int placement = count;
                     placingObject.transform.DOMove(level4Positions[count].transform.position, 2)
@@ -103,8 +101,8 @@ public class Hook : MonoBehaviour
                 else if (Preferences.Instance.Level == 9)
                 {
                     placingObject.transform.DORotate(
-                        new Vector3(level9Positions[count].transform.rotation.x, 90,
-                            level9Positions[count].transform.rotation.z), 2f);
+                        new Vector3(level9Positions[count].transform.eulerAngles.x, 90,
+                            level9Positions[count].transform.eulerAngles.z), 2f);
                     placingObject.gameObject.GetComponent<BoxCollider>().enabled = false;
                     placingObject.transform.DOMove(level9Positions[count].transform.position, 2)
                         .OnComplete(() =>

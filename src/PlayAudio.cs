@@ -16,7 +16,8 @@ public class PlayAudio : MonoBehaviour {
 	{
 		_aud = gameObject.AddComponent<AudioSource> ();
 		_aud.volume = 0.25f;
-		// Short max distance keeps each sound local to its source.
+		// Fully 3D, so the short max distance keeps each sound local to its source.
+		_aud.spatialBlend = 1f;
 		_aud.maxDistance = 5f;
 		timeLeft = t;
 		if (isHorse) 

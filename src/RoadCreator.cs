@@ -23,6 +23,7 @@ public class RoadCreator : MonoBehaviour
     private int totalObjects;
     private float percentage;
     private int currCount;
+    private bool switched;
 
 	[Header ("Switch to Creator")]
 	public GameObject roadCreator;
@@ -56,9 +57,7 @@ public class RoadCreator : MonoBehaviour
     /// </summary>
     public void ProgressBar()
     {
-        // This flag is local to each call, so every call can switch once. Several pickups that
-        // land past 80% may each start a switch.
-        bool switched = false;
+        // switched is kept across calls, so only one pickup past 80% starts the switch.
         currCount++;
         percentage = ((float)currCount / (float)totalObjects) * 100f;
         progressCount.text = percentage.ToString();

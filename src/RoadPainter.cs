@@ -17,6 +17,7 @@ public class RoadPainter : MonoBehaviour
     private int totalObjects;
     private float percentage;
     private int currCount;
+    private bool switched;
     void Start () {
         if(Preferences.Instance.Level == 9)
         {
@@ -38,9 +39,7 @@ public class RoadPainter : MonoBehaviour
 	}
     public void ProgressBar()
     {
-        // Reset on every call. LevelComplete can therefore fire once per call that finishes above
-        // 80%.
-        bool switched = false;
+        // switched is kept across calls, so LevelComplete fires once in all.
         currCount++;
         percentage = ((float)currCount / (float)totalObjects) * 100f;
         progressCount.text = percentage.ToString();
@@ -68,11 +67,12 @@ public class RoadPainter : MonoBehaviour
 		if (othe.gameObject.name == "Road" && (Preferences.Instance.Level == 9))
 		{
 			// DOFade needs a material whose shader supports transparency. Accessing .material
-			// creates a per-object instance.
+			// creates a per-object instance. The road's collider is disabled first so a second
+			// touch during the fade does not count it again.
+			othe.enabled = false;
 			othe.gameObject.GetComponent<MeshRenderer> ().material.DOFade (0, 0.2f).OnComplete (() => 
 				{
-					// Progress is counted only after the fade ends. A road touched again during
-					// the 0.2 s fade may start a second fade.
+					// Progress is counted only after the fade ends.
 					Destroy (othe.gameObject);
                     ProgressBar();
 				});

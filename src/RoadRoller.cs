@@ -19,6 +19,7 @@ public class RoadRoller : MonoBehaviour
     float percentage;
     int currCount;
     bool isReached = true;
+    bool switched;
     // Use this for initialization
     void Start()
     {
@@ -49,11 +50,11 @@ public class RoadRoller : MonoBehaviour
         DG.Tweening.TweenExtensions.WaitForCompletion(fillImage.DOFillAmount(percentage / 100f, 2).OnUpdate(() =>
         {
             progressCount.text = (((int)(fillImage.fillAmount * 100)).ToString()) + "%";
-            // There is no once-only guard here, so LevelComplete is called on every tween update
-            // while progress stays at 80% or more.
-            if (percentage >= 80f && Preferences.Instance.Level == 5)
+            // switched lets the first update at 80% or more complete the level, once.
+            if (percentage >= 80f && Preferences.Instance.Level == 5 && !switched)
             {
                 FindObjectOfType<GameManager>().LevelComplete();
+                switched = true;
             }
         }));
     }

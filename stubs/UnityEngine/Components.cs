@@ -109,7 +109,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1, maxDistance = 500;
+        public float volume = 1, maxDistance = 500, spatialBlend;
         public bool isPlaying { get; private set; }
         // Each clip played with PlayOneShot, in order.
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
