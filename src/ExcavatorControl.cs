@@ -60,7 +60,7 @@ public class ExcavatorControl : MonoBehaviour
         currCount = totalObjects;
         totalObjects = 2;
         percentage = (currCount / totalObjects);
-        progressCount.text = (percentage + "%").ToString();
+        progressCount.text = percentage + "%";
         fillImage.fillAmount = percentage / 100;
     }
     public void ProgressBar()

@@ -25,7 +25,7 @@ public class RoadPainter : MonoBehaviour
             currCount = totalObjects;
             totalObjects = GameObject.FindGameObjectsWithTag("PickAble").Length;
             percentage = (currCount / totalObjects);
-            progressCount.text = (percentage + "%").ToString();
+            progressCount.text = percentage + "%";
             fillImage.fillAmount = percentage / 100;
         }
     }
@@ -44,9 +44,9 @@ public class RoadPainter : MonoBehaviour
         percentage = ((float)currCount / (float)totalObjects) * 100f;
         progressCount.text = percentage.ToString();
 
-        DG.Tweening.TweenExtensions.WaitForCompletion(fillImage.DOFillAmount(percentage / 100f, 2).OnUpdate(() =>
+        fillImage.DOFillAmount(percentage / 100f, 2).OnUpdate(() =>
         {
-            progressCount.text = (((int)(fillImage.fillAmount * 100)).ToString()) + "%";
+            progressCount.text = (int)(fillImage.fillAmount * 100) + "%";
             if (percentage >= 80f && switched == false)
             {
                 if (Preferences.Instance.Level == 9)
@@ -55,7 +55,7 @@ public class RoadPainter : MonoBehaviour
                 }
                 switched = true;
             }
-        }));
+        }).WaitForCompletion();
     }
     IEnumerator WaitToComplet()
     {

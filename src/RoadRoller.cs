@@ -37,7 +37,7 @@ public class RoadRoller : MonoBehaviour
         currCount = totalObjects;
         totalObjects = GameObject.FindGameObjectsWithTag("PickAble").Length;
         percentage = (currCount / totalObjects);
-        progressCount.text = (percentage + "%").ToString();
+        progressCount.text = percentage + "%";
         fillImage.fillAmount = percentage/100;
     }
 
@@ -47,16 +47,16 @@ public class RoadRoller : MonoBehaviour
         percentage = ((float)currCount / (float)totalObjects) * 100f;
         progressCount.text = percentage.ToString();
 
-        DG.Tweening.TweenExtensions.WaitForCompletion(fillImage.DOFillAmount(percentage / 100f, 2).OnUpdate(() =>
+        fillImage.DOFillAmount(percentage / 100f, 2).OnUpdate(() =>
         {
-            progressCount.text = (((int)(fillImage.fillAmount * 100)).ToString()) + "%";
+            progressCount.text = (int)(fillImage.fillAmount * 100) + "%";
             // switched lets the first update at 80% or more complete the level, once.
             if (percentage >= 80f && Preferences.Instance.Level == 5 && !switched)
             {
                 FindObjectOfType<GameManager>().LevelComplete();
                 switched = true;
             }
-        }));
+        }).WaitForCompletion();
     }
 
     void OnCollisionEnter(Collision other)

@@ -5,9 +5,6 @@ public class SkyboxChanger : MonoBehaviour {
     public Material[] Skyboxes;
     int randomNumber;
 
-    public SkyboxChanger() {
-    }
-
     public void Awake() {       
         // Integer overload excludes the upper bound; an empty array makes ChangeSkybox throw.
         this.randomNumber = Random.Range(0, this.Skyboxes.Length);
