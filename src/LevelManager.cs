@@ -122,7 +122,7 @@ public class LevelManager : MonoBehaviour
         reversButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(301, -178);
     }
 
-#region StepAlert
+#region Level 7 Tour
     /// <summary>
     /// Level 7 tour: blink, then move 2 s later, then recall 5 s after that. It stops after three
     /// moves, on the fourth call.
@@ -318,7 +318,7 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(2.0f);
         freeRegCam.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().m_TiltMax = 20;
         freeRegCam.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().m_LookAngle = 90;
-        // This re-enables the camera that StayAtHall222 turned off during the previous hall 2
+        // This re-enables the camera that HoldHall2View turned off during the previous hall 2
         // visit.
         freeRegCam.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().enabled = true;
         FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(position101.transform);
@@ -344,7 +344,7 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(2.0f);
         freeRegCam.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().m_TiltMax = 20;
         // The free-look camera is disabled 2 s after it targets hall 2, so it holds that view.
-        StartCoroutine(StayAtHall222());
+        StartCoroutine(HoldHall2View());
         freeRegCam.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().m_LookAngle = 0;
         FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().SetTarget(position102.transform);
         FindObjectOfType<UnityStandardAssets.Cameras.FreeLookCam>().GetComponent<UnityStandardAssets.Cameras.ProtectCameraFromWallClip>().closestDistance = 5;
@@ -356,13 +356,13 @@ public class LevelManager : MonoBehaviour
         FocusHal1();
     }
    
-    IEnumerator StayAtHall222()
+    IEnumerator HoldHall2View()
     {
         yield return new WaitForSeconds(2);
         freeRegCam.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().enabled = false;
     }
 
-    #region StepAlert
+    #region Level 6 Stage
 
     /// <summary>
     /// Music starts at once. The switch to the stage camera comes 10 s + 1.5 s later.

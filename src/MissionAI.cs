@@ -38,11 +38,11 @@ public class MissionAI : MonoBehaviour {
     [Header("For level 9 to 12")]
     public GameObject[] buttons;
 
+    int taskToDo;
+
     /// <summary>
     /// Story lines for each mission, indexed from 0 for Mission1.
     /// </summary>
-    int taskToDo;
-
     string[] missions =
     {
         "Load the pillars in loader  ",

@@ -47,7 +47,7 @@ public class RoadCreator : MonoBehaviour
             currCount = totalObjects;
             totalObjects = GameObject.FindGameObjectsWithTag("PickAble").Length;
             percentage = (currCount / totalObjects);
-            progressCount.text = (percentage + "%").ToString();
+            progressCount.text = percentage + "%";
             fillImage.fillAmount = percentage / 100;
         }
 	}
@@ -62,11 +62,11 @@ public class RoadCreator : MonoBehaviour
         percentage = ((float)currCount / (float)totalObjects) * 100f;
         progressCount.text = percentage.ToString();
 
-        DG.Tweening.TweenExtensions.WaitForCompletion(fillImage.DOFillAmount(percentage / 100f, 2).OnUpdate(() =>
+        fillImage.DOFillAmount(percentage / 100f, 2).OnUpdate(() =>
         {
             // Shows the tweened fill rather than the final percentage, so the label counts up over
             // the 2 second tween.
-            progressCount.text = (((int)(fillImage.fillAmount * 100)).ToString()) + "%";
+            progressCount.text = (int)(fillImage.fillAmount * 100) + "%";
             if(percentage >= 80f && switched == false)
             {
                 if (Preferences.Instance.Level == 9)
@@ -75,7 +75,7 @@ public class RoadCreator : MonoBehaviour
                 }
                 switched = true;
             }
-        }));
+        }).WaitForCompletion();
     }
     IEnumerator WaitToComplet()
     {
@@ -111,12 +111,12 @@ public class RoadCreator : MonoBehaviour
 	void SwitchToRoadCreator ()
 	{
 		FindObjectOfType<GameManager> ().BlinkingScreen ();
-		StartCoroutine (WaitFor2Seconds ());
+		StartCoroutine (WaitToBlinking ());
 	}
 	/// <summary>
 	/// The 1.5 second delay lets the blinking screen cover the swap of vehicles and camera.
 	/// </summary>
-	IEnumerator WaitFor2Seconds ()
+	IEnumerator WaitToBlinking ()
 	{
 		yield return new WaitForSeconds (1.5f);
 		roadToDeactive.SetActive (false);
